@@ -62,17 +62,14 @@ public class FakeShadow : MonoBehaviour
 				dif = pos - sourcePos;
 				
 				float ydif = sourcePos.y - pos.y;
-				float yh = pos.y;
-				// The factor is sourcePos.y / ydif, so mult always lands on world y = 0. For
-				// example, a source at y 10 and a vertex at y 2 give 10/8 = 1.25.
+				float yh = pos.y - groundPos;
+				// The factor is (sourcePos.y - groundPos) / ydif, so mult lands on the ground.
 				dif *= (ydif + yh) / ydif;
 				
 				mult = sourcePos + dif;
 				
 				newvertices[i] = new Vector2 (mult.x, mult.z);
 				
-				// Only the height is swapped for groundPos. x and z still come from projecting
-				// onto y = 0.
 				points[i] = new Vector3 (mult.x, groundPos, mult.z);
 			}
 				

@@ -140,6 +140,8 @@ public class FakeShadow : MonoBehaviour
 			k++;
 		}
 		
+		// Clear first, or new vertices fewer than the old triangles point at are refused
+		shadowmesh.Clear ();
 		shadowmesh.vertices = shadowvertices;
 		shadowmesh.triangles = shadowtriangles;
 		

@@ -69,7 +69,14 @@ namespace UnityEngine
 		public static GameObject Find (string name) => all.FindLast (g => g.name == name);
 	}
 
-	public class Mesh { public Vector3[] vertices; public int[] triangles; }
+	// As in the engine, new vertices are refused while the triangles point past them
+	public class Mesh
+	{
+		Vector3[] v;
+		public int[] triangles;
+		public Vector3[] vertices { get => v; set { if(triangles == null || Array.TrueForAll (triangles, t => t < value.Length)) v = value; } }
+		public void Clear () { triangles = null; v = null; }
+	}
 	public class MeshFilter : Component { public Mesh mesh = new Mesh (); }
 	public class MeshRenderer : Component { public Material material; }
 	public class Material { public string name; }

@@ -40,10 +40,11 @@ public class FakeShadowTests
 	[Fact]
 	public void PointLightStaysAsTheObjectMoves ()
 	{
-		FakeShadow point = Cast ("point", lightTypes.Point, new Vector3 (0, 5, 0));
-		point.transform.position = new Vector3 (1, 3, 0);
+		// The hull drops from five points to four
+		FakeShadow point = Cast ("point", lightTypes.Point, new Vector3 (6, 5, 0));
+		point.transform.position = new Vector3 (5, 3, 0);
 		point.Update ();
-		Assert.Equal (Square (0, -4, 8, 4), Shadow ("point").vertices);
+		Assert.Equal (Square (-2, -4, 6, 4), Shadow ("point").vertices);
 	}
 
 	[Fact]

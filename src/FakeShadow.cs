@@ -83,7 +83,7 @@ public class FakeShadow : MonoBehaviour
 		int n = points.Length;
 		// The monotone chain needs points sorted by x, then by z. This sorts the points array in
 		// place.
-		System.Array.Sort (points, new RaycastComp3());
+		System.Array.Sort (points, new XZComparer());
 		
 		//allocate upper and lower hulls
 		Vector3[] hull = new Vector3[2*n];
@@ -163,7 +163,7 @@ public class FakeShadow : MonoBehaviour
 }
 
 [System.Serializable]
-public class RaycastComp3 : System.Collections.IComparer {
+public class XZComparer : System.Collections.IComparer {
 	public virtual int Compare (object x, object y)
 	{
 		Vector3 a = (Vector3)x;

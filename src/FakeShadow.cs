@@ -54,7 +54,7 @@ public class FakeShadow : MonoBehaviour
 			Vector3 mult = new Vector3();
 			
 			if(lightType == lightTypes.Directional)
-				sourcePos = target.transform.position + lightPos;
+				sourcePos = target.position + lightPos;
 			for (int i = 0; i < vertices.Length; i++) {
 				
 				pos = target.TransformPoint(vertices[i]);

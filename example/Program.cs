@@ -9,7 +9,7 @@ foreach (lightTypes type in new[] { lightTypes.Directional, lightTypes.Point })
 	cube.name = type + "Cube";
 	cube.transform.position = new Vector3 (0, 1, 0);
 	Vector3[] corners = new Vector3[8];
-	for(int i = 0; i < 8; i++)
+	for(int i = 0; i < corners.Length; i++)
 		corners[i] = new Vector3 ((i & 1) - 0.5f, i >> 1 & 1, (i >> 2) - 0.5f);
 	((MeshFilter)cube.AddComponent (typeof(MeshFilter))).mesh.vertices = corners;
 	FakeShadow fake = (FakeShadow)cube.AddComponent (typeof(FakeShadow));
